@@ -1,0 +1,8 @@
+namespace NsfToPstConvertor
+{
+    public class Values
+    {
+        public string Key;
+        public string Value;
+    }
+}
