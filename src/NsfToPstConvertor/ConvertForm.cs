@@ -290,7 +290,7 @@ namespace NsfToPstConvertor
         /// Checking or unchecking a node cascades to its children. Their own AfterCheck events then
         /// carry it down the whole subtree.
         /// </summary>
-        private void treeViewLeftMenu_AfterCheck(object sender, TreeViewEventArgs e)
+        public void treeViewLeftMenu_AfterCheck(object sender, TreeViewEventArgs e)
         {
             try
             {
@@ -334,7 +334,7 @@ namespace NsfToPstConvertor
         /// <param name="treeView">The tree view.</param>
         /// <param name="paths">The paths.</param>
         /// <param name="pathSeparator">The path separator.</param>
-        private void PopulateTreeView(TreeNode treeView, IEnumerable<string> paths, char pathSeparator)
+        public void PopulateTreeView(TreeNode treeView, IEnumerable<string> paths, char pathSeparator)
         {
             // This builds nested nodes from backslash paths, using the accumulated path plus a
             // separator as each node key. Every level on a path is labelled with the leaf view's

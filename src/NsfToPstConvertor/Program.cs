@@ -4,9 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Domino;
 using System.Xml;
-using Aspose.Email.Outlook.Pst;
-using Aspose.Email.Mail;
-using Aspose.Email.Outlook;
 using System.Text;
 using System.IO;
 
