@@ -2716,14 +2716,13 @@ namespace NsfToPstConvertor
         }
 
         /// <summary>
-        /// This returns the text between the first "first" and the next "last". The end search
-        /// begins first.Length characters past the start of the content, so a "last" that appears
-        /// very early is passed over. If either marker is missing, Substring throws.
+        /// This returns the text between the first "first" and the next "last" after it. If either
+        /// marker is missing, Substring throws.
         /// </summary>
         private string getBetweenStringx(string St, string first, string last)
         {
             int x = St.IndexOf(first) + first.Length;
-            int y = St.IndexOf(last, x + first.Length);
+            int y = St.IndexOf(last, x);
             return St.Substring(x, y - x);
         }
 
@@ -2734,7 +2733,7 @@ namespace NsfToPstConvertor
         private string getBetweenString(string St, string first, string last)
         {
             int x = St.IndexOf(first) + 4;
-            int y = St.IndexOf(last, x + 4);
+            int y = St.IndexOf(last, x);
             return St.Substring(x, y - x);
         }
 

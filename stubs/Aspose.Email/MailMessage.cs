@@ -81,8 +81,8 @@ namespace Aspose.Email
 
         /// <summary>
         /// The MIME message: the HTML body (HtmlBody, else the last alternate view's), the plain Body,
-        /// every view's linked resources as related parts, and the attachments. A raw From header
-        /// stands only where no From address was set.
+        /// every view's linked resources as related parts, and the attachments. A header set twice
+        /// keeps its last value; a raw From header stands only where no From address was set.
         /// </summary>
         internal MimeMessage ToMime()
         {
@@ -97,7 +97,7 @@ namespace Aspose.Email
                 {
                     foreach (string value in Headers.GetValues(name))
                     {
-                        message.Headers.Add(name, value);
+                        message.Headers.Replace(name, value);
                     }
                 }
             }

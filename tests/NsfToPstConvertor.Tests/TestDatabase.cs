@@ -33,6 +33,10 @@ namespace NsfToPstConvertor.Tests
         public static readonly string Review = Document("30", "REVIEW", "Appointment", Item("Subject", "Review"),
             "<item name='StartDateTime'><datetime>20240115T100000,00+01</datetime></item><item name='EndDateTime'><datetime>20240115T110000,00+01</datetime></item>");
 
+        public static readonly string Standup = Document("34", "STANDUP", "Appointment", Item("Subject", "Standup"),
+            "<item name='StartDateTime'><datetimelist><datetime>20240116T090000</datetime><datetime>20240123T090000</datetime></datetimelist></item>"
+            + "<item name='EndDateTime'><datetimelist><datetime>20240116T091500</datetime><datetime>20240123T091500</datetime></datetimelist></item>");
+
         public static readonly string Views =
             "<view name='($Inbox)'>"
             + Document("10", "RICH", "Memo", Item("From", "CN=Carol Jones/O=Acme"), Item("INetFrom", "carol@acme.example"), Item("SendTo", "bob@example.com"),
@@ -53,9 +57,7 @@ namespace NsfToPstConvertor.Tests
             + Document("24", "ALPHA", "Memo", Item("From", "CN=Dave Brown/O=Acme"), Item("SendTo", "bob@example.com"), Item("Subject", "Alpha"),
                 "<item name='Body'><text>kick-off</text></item>")
             + "</folder><view name='($Calendar)'>" + Review
-            + Document("34", "STANDUP", "Appointment", Item("Subject", "Standup"),
-                "<item name='StartDateTime'><datetimelist><datetime>20240116T090000</datetime><datetime>20240123T090000</datetime></datetimelist></item>"
-                + "<item name='EndDateTime'><datetimelist><datetime>20240116T091500</datetime><datetime>20240123T091500</datetime></datetimelist></item>")
+            + Standup
             + "</view><view name='($Contacts)'>"
             + Document("40", "ALICE", "Person", Item("FirstName", "Alice"), Item("LastName", "Walker"), Item("CompanyName", "Example Ltd"),
                 Item("MailAddress", "alice@example.com"), Item("OfficeCity", "London"), Item("OfficeFaxPhoneNumber", "+44 20 0001"))
