@@ -182,7 +182,7 @@ namespace NsfToPstConvertor
                 if (!IsInsideFolder(OutputDirectory, target))
                     continue;
                 NotesDocument doc = dbNotes.GetDocumentByID(val.Value);
-                NotesEmbeddedObject notesEO = doc.GetAttachment("Body");
+                NotesEmbeddedObject notesEO = doc.GetAttachment(val.Key);
                 object[] ary = doc.GetItemValue("Body");
                 notesEO.ExtractFile(target);
             }
