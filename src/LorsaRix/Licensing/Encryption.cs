@@ -91,7 +91,7 @@ namespace LorsaRix.Licensing
 				else if(keySize < maxSize)
 				{
 					// Set valid key size
-					int validKeySize =  (keySize <= minSize) ? minSize : (keySize - keySize % skipSize) + skipSize;
+					int validKeySize =  (keySize <= minSize) ? minSize : keySize + (skipSize - keySize % skipSize) % skipSize;
 						
                     if (keySize < validKeySize)
                     {
@@ -445,6 +445,7 @@ namespace LorsaRix.Licensing
 
 						
 						fromBase64.Close();
+						outStream.Close();
 						return true;
 					}
 					catch
