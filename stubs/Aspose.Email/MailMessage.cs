@@ -144,7 +144,7 @@ namespace Aspose.Email
             foreach (string part in (addresses ?? String.Empty).Split(';').Select(a => a.Trim()).Where(a => a.Length > 0))
             {
                 MailboxAddress mailbox;
-                list.Add(MailboxAddress.TryParse(part, out mailbox) ? mailbox : new MailboxAddress(part, part));
+                list.Add(MailboxAddress.TryParse(part, out mailbox) ? mailbox : new MailboxAddress(part, String.Empty));
             }
         }
     }

@@ -54,7 +54,7 @@ namespace NsfToPstConvertor.Tests
             + Document("20", "SMTP", "Memo", Item("MIME_Version", "1.0"), Item("From", "relay@example.net"), Item("SendTo", "bob@example.com"), Item("Subject", "Smtp"),
                 "<item name='Body'><mime><![CDATA[Content-Type: text/plain\n\nfirst half ]]></mime></item><item name='Body'><mime><![CDATA[second half\n]]></mime></item>")
             + "</folder><folder name='Projects\\Alpha'>"
-            + Document("24", "ALPHA", "Memo", Item("From", "CN=Dave Brown/O=Acme"), Item("SendTo", "bob@example.com"), Item("Subject", "Alpha"),
+            + Document("24", "ALPHA", "Memo", Item("From", "CN=Dave Brown/O=Acme"), Item("SendTo", "CN=Bob Smith/O=Acme"), Item("Subject", "Alpha"),
                 "<item name='Body'><text>kick-off</text></item>")
             + "</folder><view name='($Calendar)'>" + Review
             + Standup
