@@ -16,6 +16,22 @@ namespace NsfToPstConvertor.Tests
         }
 
         [Fact]
+        public void ExportTypeButtonsChangeTheLabelAndShowTheMboxTypeForMboxOnly()
+        {
+            using (ConvertForm form = new ConvertForm())
+            {
+                form.Show();
+                TestDatabase.Field<System.Windows.Forms.RadioButton>(form, "rdMBox").PerformClick();
+                Assert.True(TestDatabase.Field<System.Windows.Forms.GroupBox>(form, "grpMBox").Visible);
+                Assert.Equal("*** MBOX File Format option will extract MBox(s) Files from the NSF File", TestDatabase.Field<System.Windows.Forms.Label>(form, "lblTypeOfNSF").Text);
+
+                TestDatabase.Field<System.Windows.Forms.RadioButton>(form, "rdMSG").PerformClick();
+                Assert.False(TestDatabase.Field<System.Windows.Forms.GroupBox>(form, "grpMBox").Visible);
+                Assert.Equal("*** MSG File Format option will extract MSG(s) Files from the NSF File", TestDatabase.Field<System.Windows.Forms.Label>(form, "lblTypeOfNSF").Text);
+            }
+        }
+
+        [Fact]
         public void EmlFilesPerViewNamedByUniversalID()
         {
             string output = TestDatabase.NewFolder();
