@@ -11,7 +11,7 @@ namespace Domino
     {
         internal readonly NotesSession Session;
 
-        public NotesDatabase(NotesSession session, string path)
+        internal NotesDatabase(NotesSession session, string path)
         {
             Session = session;
             XmlDocument file = new XmlDocument();

@@ -45,11 +45,6 @@ namespace Domino
     public class NotesStream
     {
         internal readonly StringBuilder Content = new StringBuilder();
-
-        public string ReadText()
-        {
-            return Content.ToString();
-        }
     }
 
     /// <summary>Writes documents as DXL text the way Domino does: single quotes, a DOCTYPE line and the DXL namespace.</summary>
