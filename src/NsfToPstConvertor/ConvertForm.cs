@@ -2716,8 +2716,8 @@ namespace NsfToPstConvertor
         }
 
         /// <summary>
-        /// This returns the text between the first "first" and the next "last" after it. If either
-        /// marker is missing, Substring throws.
+        /// This returns the text between the first "first" and the next "last" after it. If no
+        /// "last" follows, Substring throws.
         /// </summary>
         private string getBetweenStringx(string St, string first, string last)
         {
