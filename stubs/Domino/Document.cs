@@ -67,7 +67,7 @@ namespace Domino
         public NotesEmbeddedObject GetAttachment(string fileName)
         {
             return Items.Where(i => i.type == IT_TYPE.ATTACHMENT)
-                .SelectMany(i => i.Element.GetElementsByTagName("file", NotesDXLExporter.Namespace).OfType<XmlElement>())
+                .SelectMany(i => i.Elements("file"))
                 .Where(f => f.GetAttribute("name") == fileName)
                 .Select(f => new NotesEmbeddedObject(fileName, Convert.FromBase64String(f.InnerText.Trim())))
                 .FirstOrDefault();
@@ -139,8 +139,7 @@ namespace Domino
                 switch (type)
                 {
                     case IT_TYPE.ATTACHMENT:
-                        return Element.GetElementsByTagName("file", NotesDXLExporter.Namespace).OfType<XmlElement>()
-                            .Select(f => (object)f.GetAttribute("name")).ToArray();
+                        return Elements("file").Select(f => (object)f.GetAttribute("name")).ToArray();
                     case IT_TYPE.NUMBERS:
                         return Leaves("number").Select(v => (object)Double.Parse(v, CultureInfo.InvariantCulture)).ToArray();
                     case IT_TYPE.DATETIMES:
@@ -172,9 +171,15 @@ namespace Domino
             get { return Encoding.UTF8.GetByteCount(Text); }
         }
 
-        private IEnumerable<string> Leaves(string name)
+        /// <summary>The DXL elements of that name inside the item.</summary>
+        internal IEnumerable<XmlElement> Elements(string name)
         {
-            return Element.GetElementsByTagName(name, NotesDXLExporter.Namespace).OfType<XmlElement>().Select(e => e.InnerText);
+            return Element.GetElementsByTagName(name, NotesDXLExporter.Namespace).OfType<XmlElement>();
+        }
+
+        protected IEnumerable<string> Leaves(string name)
+        {
+            return Elements(name).Select(e => e.InnerText);
         }
 
         /// <summary>DXL writes 20240105T093000,00+01 or 20240105; the zone is left aside.</summary>
@@ -199,7 +204,7 @@ namespace Domino
         {
             get
             {
-                return String.Join("\r\n", Element.GetElementsByTagName("par", NotesDXLExporter.Namespace).OfType<XmlElement>().Select(p => p.InnerText));
+                return String.Join("\r\n", Leaves("par"));
             }
         }
 
@@ -208,7 +213,7 @@ namespace Domino
         {
             get
             {
-                return Element.GetElementsByTagName("attachmentref", NotesDXLExporter.Namespace).OfType<XmlElement>()
+                return Elements("attachmentref")
                     .Select(a => Document.GetAttachment(a.GetAttribute("name"))).Where(o => o != null).ToArray();
             }
         }
