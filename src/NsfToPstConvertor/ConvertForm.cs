@@ -2618,9 +2618,7 @@ namespace NsfToPstConvertor
                                         }
                                         else if (FileType == "emlx")
                                         {
-                                            // EMLX output is written with the plain EML save
-                                            // options, so only the extension differs.
-                                            message.Save(path, Aspose.Email.SaveOptions.DefaultEml);
+                                            message.Save(path, Aspose.Email.SaveOptions.DefaultEmlx);
                                         }
                                         else if (FileType == "msg")
                                         {

@@ -227,6 +227,7 @@ namespace Aspose.Email
     public class SaveOptions
     {
         public static readonly SaveOptions DefaultEml = new SaveOptions();
+        public static readonly SaveOptions DefaultEmlx = new SaveOptions();
         public static readonly SaveOptions DefaultMsg = new SaveOptions();
     }
 }

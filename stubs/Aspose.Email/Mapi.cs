@@ -1,6 +1,7 @@
 // Replaces the Aspose.Email.Mapi types that NsfToPstConvertor calls (see MailMessage.cs).
-// A MapiMessage holds the MIME message built by MimeKit; .eml goes out as it is, and .msg through
-// MsgKit's EML to MSG converter. MapiContact and MapiCalendar hold what ConvertForm sets on them.
+// A MapiMessage holds the MIME message built by MimeKit; .eml goes out as it is, .emlx with Apple
+// Mail's byte count and property list around it, and .msg through MsgKit's EML to MSG converter.
+// MapiContact and MapiCalendar hold what ConvertForm sets on them.
 using System;
 using System.IO;
 using MimeKit;
@@ -26,6 +27,11 @@ namespace Aspose.Email.Mapi
             return new MailMessage(Mime);
         }
 
+        /// <summary>What follows the message in an .emlx file: its flags as a property list, none set.</summary>
+        private const string EmlxProperties = "<?xml version=\"1.0\" encoding=\"UTF-8\"?>\n"
+            + "<!DOCTYPE plist PUBLIC \"-//Apple//DTD PLIST 1.0//EN\" \"http://www.apple.com/DTDs/PropertyList-1.0.dtd\">\n"
+            + "<plist version=\"1.0\">\n<dict>\n\t<key>flags</key>\n\t<integer>0</integer>\n</dict>\n</plist>\n";
+
         public void Save(string fileName, SaveOptions options)
         {
             using (FileStream file = File.Create(fileName))
@@ -37,11 +43,25 @@ namespace Aspose.Email.Mapi
                     eml.Position = 0;
                     MsgKit.Converter.ConvertEmlToMsg(eml, file);
                 }
+                else if (options == SaveOptions.DefaultEmlx)
+                {
+                    MemoryStream eml = new MemoryStream();
+                    Mime.WriteTo(new FormatOptions { NewLineFormat = NewLineFormat.Unix }, eml);
+                    Write(file, eml.Length + "\n");
+                    eml.WriteTo(file);
+                    Write(file, EmlxProperties);
+                }
                 else
                 {
                     Mime.WriteTo(file);
                 }
             }
+        }
+
+        private static void Write(Stream file, string text)
+        {
+            byte[] bytes = System.Text.Encoding.UTF8.GetBytes(text);
+            file.Write(bytes, 0, bytes.Length);
         }
     }
 

@@ -69,12 +69,16 @@ namespace NsfToPstConvertor.Tests
         }
 
         [Fact]
-        public void EmlxFilesHoldEml()
+        public void EmlxFilesHoldTheMessageLengthTheMessageAndItsProperties()
         {
             string output = TestDatabase.NewFolder();
             TestDatabase.Convert(TestDatabase.Write(), output, output, new[] { "($Inbox)\\" }, "rdEMLx");
 
-            Assert.Equal("Mime", Eml(Path.Combine(output, "($Inbox)", "MIME.emlx")).Subject);
+            byte[] emlx = File.ReadAllBytes(Path.Combine(output, "($Inbox)", "MIME.emlx"));
+            int lineEnd = System.Array.IndexOf(emlx, (byte)'\n');
+            int length = int.Parse(System.Text.Encoding.ASCII.GetString(emlx, 0, lineEnd));
+            Assert.Equal("Mime", MimeMessage.Load(new MemoryStream(emlx, lineEnd + 1, length)).Subject);
+            Assert.Equal("plist", XDocument.Parse(System.Text.Encoding.UTF8.GetString(emlx, lineEnd + 1 + length, emlx.Length - lineEnd - 1 - length)).Root.Name);
             Assert.Equal(3, Directory.GetFiles(Path.Combine(output, "($Inbox)"), "*.emlx").Length);
         }
 
