@@ -696,6 +696,7 @@ namespace NsfToPstConvertor
                         {
                             try
                             {
+                                Subject = String.Empty;
                                 Domino.NotesDocument nsfDocument = docDom2.Document;
 
                                 String BodyText = String.Empty;
@@ -2371,10 +2372,8 @@ namespace NsfToPstConvertor
                                             }
                                         }
 
-                                        // Subject carries across documents because it is declared
-                                        // outside the loop. A message with no subject of its own
-                                        // can inherit the previous one, and "Subject Missing"
-                                        // applies only while it is still empty.
+                                        // Subject is emptied for each document, so a message with
+                                        // no subject of its own is named "Subject Missing".
                                         if (Subject == String.Empty)
                                         {
                                             Subject = "Subject Missing";
@@ -2576,8 +2575,15 @@ namespace NsfToPstConvertor
                                             }
                                             catch { }
                                         }
-                                        catch
+                                        catch (Exception ex)
                                         {
+                                            try
+                                            {
+                                                File.AppendAllText(logFile, ex.ToString());
+                                            }
+                                            catch
+                                            {
+                                            }
                                         }
                                     }
                                     else
@@ -2629,8 +2635,15 @@ namespace NsfToPstConvertor
                                     SetValue(incrTotal, folderName);
                                 }
                             }
-                            catch
+                            catch (Exception ex)
                             {
+                                try
+                                {
+                                    File.AppendAllText(logFile, ex.ToString());
+                                }
+                                catch
+                                {
+                                }
                             }
                             try
                             {

@@ -30,6 +30,26 @@ namespace NsfToPstConvertor.Tests
         }
 
         [Fact]
+        public void FilesNamedBySubjectTakeEachMailsOwnSubject()
+        {
+            string mail = TestDatabase.Item("From", "alice@example.com") + TestDatabase.Item("Body", "text");
+            string views = "<view name='($Inbox)'>" + TestDatabase.Document("50", "WITH", "Memo", TestDatabase.Item("Subject", "Plain"), mail)
+                + TestDatabase.Document("54", "NONE1", "Memo", mail) + TestDatabase.Document("58", "NONE2", "Memo", mail) + "</view>";
+            Program.isUUID = false;
+            try
+            {
+                string output = ExportEml(views, "($Inbox)\\");
+
+                string[] names = Directory.GetFiles(Path.Combine(output, "($Inbox)")).Select(f => System.Text.RegularExpressions.Regex.Replace(Path.GetFileName(f), "_[0-9a-f]{5}\\.", "_.")).OrderBy(n => n).ToArray();
+                Assert.Equal(new[] { "Plain_.eml", "Subject Missing_.eml", "Subject Missing_.eml" }, names);
+            }
+            finally
+            {
+                Program.isUUID = true;
+            }
+        }
+
+        [Fact]
         public void RichTextBecomesHtmlWithStyledSpansLinksTablesAndLinkedPictures()
         {
             string output = ExportEml(null, "($Inbox)\\");

@@ -128,12 +128,14 @@ namespace NsfToPstConvertor.Tests
         public void StatusLineAndLogFollowTheRun()
         {
             string output = TestDatabase.NewFolder();
+            Directory.CreateDirectory(Path.Combine(output, "Projects", "Alpha", "ALPHA.eml"));
             ConvertForm form = TestDatabase.Convert(TestDatabase.Write(), output, output, new[] { "Missing\\", "Projects\\Alpha\\" }, "rdEML");
 
             Assert.Equal("All Messages Processed", TestDatabase.Field<System.Windows.Forms.TextBox>(form, "lblMess").Text);
             string log = TestDatabase.Log(output);
             Assert.StartsWith("Start Logging...", log);
             Assert.Contains("NullReferenceException", log);
+            Assert.Contains("ALPHA.eml", log);
             Assert.EndsWith("Ends Logs", log);
         }
     }
