@@ -56,6 +56,7 @@ namespace NsfToPstConvertor
 
         private ArrayList arrDUP = new ArrayList();
         private string outType = String.Empty;
+        private Thread thread = null;
 
         public ConvertForm()
         {
@@ -169,6 +170,12 @@ namespace NsfToPstConvertor
         {
             try
             {
+                // A click while a conversion still runs is ignored: the worker reads the fields
+                // set below.
+                if (thread != null && thread.IsAlive)
+                {
+                    return;
+                }
                 if (rdSingle.Checked)
                 {
                     MBoxType = "single";
@@ -196,31 +203,31 @@ namespace NsfToPstConvertor
                     FileType = "eml";
                     // Every format runs the same export on a background thread, which keeps the
                     // form responsive. FileType and MBoxType must be set before the thread starts.
-                    Thread thread = new Thread(Export_PST_EML_MBOX);
+                    thread = new Thread(Export_PST_EML_MBOX);
                     thread.Start();
                 }
                 else if (rdEMLx.Checked)
                 {
                     FileType = "emlx";
-                    Thread thread = new Thread(Export_PST_EML_MBOX);
+                    thread = new Thread(Export_PST_EML_MBOX);
                     thread.Start();
                 }
                 else if (rdMSG.Checked)
                 {
                     FileType = "msg";
-                    Thread thread = new Thread(Export_PST_EML_MBOX);
+                    thread = new Thread(Export_PST_EML_MBOX);
                     thread.Start();
                 }
                 else if (rdMBox.Checked)
                 {
                     FileType = "mbox";
-                    Thread thread = new Thread(Export_PST_EML_MBOX);
+                    thread = new Thread(Export_PST_EML_MBOX);
                     thread.Start();
                 }
                 else if (rdPST.Checked)
                 {
                     FileType = "pst";
-                    Thread thread = new Thread(Export_PST_EML_MBOX);
+                    thread = new Thread(Export_PST_EML_MBOX);
                     thread.Start();
                 }
             }
@@ -580,8 +587,10 @@ namespace NsfToPstConvertor
                 if (FileType == "pst")
                 {
                     // A Unicode-format PST is created up front so each folder can be added to it
-                    // as the loop reaches it. It is disposed only after every folder is done.
+                    // as the loop reaches it. It is disposed after every folder is done, and
+                    // through pst when the form closes, should the run stop before that.
                     pstLocal = Aspose.Email.Storage.Pst.PersonalStorage.Create(OutputFileName, Aspose.Email.Storage.Pst.FileFormatVersion.Unicode);
+                    pst = pstLocal;
                     pstLocal.CreatePredefinedFolder("Contacts", Aspose.Email.Storage.Pst.StandardIpmFolder.Contacts);
                 }
                 else if (FileType == "mbox")
@@ -1806,7 +1815,7 @@ namespace NsfToPstConvertor
                                                             Domino.NotesItem timeItem = doc.GetFirstItem("DeliveredDate");
                                                             System.Globalization.CultureInfo MyCultureInfo = System.Globalization.CultureInfo.CreateSpecificCulture("en-US");
 
-                                                            DateTime fdt = DateTime.Parse(timeItem.Text, MyCultureInfo);
+                                                            oMsg.Date = DateTime.Parse(timeItem.Text, MyCultureInfo);
                                                         }
                                                         catch
                                                         {
@@ -2025,7 +2034,7 @@ namespace NsfToPstConvertor
                                                                 byte[] b = Convert.FromBase64String(node11.InnerText.Trim());
                                                                 string id = Guid.NewGuid().ToString();
 
-                                                                Aspose.Email.LinkedResource Resource = new Aspose.Email.LinkedResource(new MemoryStream(b), "image/jpeg");
+                                                                Aspose.Email.LinkedResource Resource = new Aspose.Email.LinkedResource(new MemoryStream(b), "image/gif");
                                                                 Resource.ContentId = id;
                                                                 Resource.TransferEncoding = Aspose.Email.Mime.TransferEncoding.Base64;
 
@@ -2084,7 +2093,7 @@ namespace NsfToPstConvertor
                                                                 byte[] b = Convert.FromBase64String(node11.InnerText.Trim());
                                                                 string id = Guid.NewGuid().ToString();
 
-                                                                Aspose.Email.LinkedResource Resource = new Aspose.Email.LinkedResource(new MemoryStream(b), "image/jpeg");
+                                                                Aspose.Email.LinkedResource Resource = new Aspose.Email.LinkedResource(new MemoryStream(b), "image/png");
                                                                 Resource.ContentId = id;
                                                                 Resource.TransferEncoding = Aspose.Email.Mime.TransferEncoding.Base64;
 
@@ -2433,6 +2442,7 @@ namespace NsfToPstConvertor
                                                                         {
                                                                             try
                                                                             {
+                                                                                EOLocal.ExtractFile(tempPath);
                                                                                 String id1 = "cid:" + resourcesList.Count;
                                                                                 String cid = getBetweenString(bodyHTML, id1, "\"");
                                                                                 resourcesList.Add(tempPath);
@@ -2500,6 +2510,7 @@ namespace NsfToPstConvertor
                                                                 }
                                                                 else
                                                                 {
+                                                                    doc.GetAttachment(fileName).ExtractFile(tempPath);
                                                                     oMsg.Attachments.Add(new Aspose.Email.Attachment(tempPath));
                                                                 }
                                                             }

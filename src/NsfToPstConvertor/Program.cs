@@ -123,12 +123,12 @@ namespace NsfToPstConvertor
                 //Create and load an xml document and return
                 System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
                 doc.XmlResolver = null;
-                doc.LoadXml(strDXL);
+                doc.LoadXml(strCleanDXL);
                 return doc;
             }
-            catch
+            catch (Exception ex)
             {
-                return null;
+                throw new InvalidOperationException("The database " + strNSFdbName + " could not be exported as DXL.", ex);
             }
         }
         public static List<Values> ParseKeys(XmlDocument TempDoc, string strNSFdbName, out string DocumentName)

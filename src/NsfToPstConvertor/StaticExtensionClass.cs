@@ -36,6 +36,8 @@ namespace NsfToPstConvertor
                 g.DrawLine(p, 374, 15, 374, 60);
                 g.DrawLine(p, 0, 5, 1350, 5);
                 g.DrawLine(p, 0, 70, 1350, 70);
+                p.Dispose();
+                b.Dispose();
             }
             catch { }
         }
@@ -69,6 +71,8 @@ namespace NsfToPstConvertor
                 g.DrawLine(p, 278, 15, 278, 60);
                 g.DrawLine(p, 0, 5, 1350, 5);
                 g.DrawLine(p, 0, 70, 1350, 70);
+                p.Dispose();
+                b.Dispose();
             }
             catch { }
         }
