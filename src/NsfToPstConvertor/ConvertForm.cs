@@ -91,7 +91,7 @@ namespace NsfToPstConvertor
             try
             {
                 IEnumerable<string> searchValue = arr_Selected_Folders.Where(stringToCheck => stringToCheck.Equals(key));
-                return !String.IsNullOrEmpty(Convert.ToString(searchValue.First()));
+                return !String.IsNullOrEmpty(searchValue.First());
             }
             catch { }
 
@@ -605,7 +605,7 @@ namespace NsfToPstConvertor
                 Domino.NotesSession session = null;
                 session = new Domino.NotesSession();
 
-                ((Domino.ISession)session).Initialize(string.Empty);
+                session.Initialize(string.Empty);
                 try
                 {
                     session.ConvertMime = false;
@@ -620,9 +620,9 @@ namespace NsfToPstConvertor
                 Domino.NotesSession session2 = null;
                 session2 = new Domino.NotesSession();
 
-                ((Domino.ISession)session2).Initialize(string.Empty);
-                Domino.NotesDatabase database = ((Domino.ISession)session).GetDatabase(string.Empty, GNSF);
-                Domino.NotesDatabase database2 = ((Domino.ISession)session2).GetDatabase(string.Empty, GNSF);
+                session2.Initialize(string.Empty);
+                Domino.NotesDatabase database = session.GetDatabase(string.Empty, GNSF);
+                Domino.NotesDatabase database2 = session2.GetDatabase(string.Empty, GNSF);
 
                 Aspose.Email.Mapi.MapiCalendar mc = null;
                 String Subject = String.Empty;
@@ -649,10 +649,10 @@ namespace NsfToPstConvertor
                             }
                         }
                         Domino.NotesView nsfview = database.GetView(directoryName);
-                        Domino.NotesViewNavigator viewNav = ((Domino.IView)nsfview).CreateViewNav(0);
+                        Domino.NotesViewNavigator viewNav = nsfview.CreateViewNav(0);
                         Domino.NotesViewEntry docDom = viewNav.GetFirstDocument();
                         Domino.NotesView nsfview2 = database2.GetView(directoryName);
-                        Domino.NotesViewNavigator viewNav2 = ((Domino.IView)nsfview2).CreateViewNav(0);
+                        Domino.NotesViewNavigator viewNav2 = nsfview2.CreateViewNav(0);
                         Domino.NotesViewEntry docDom2 = viewNav2.GetFirstDocument();
                         String folderName = nsfview.Name;
                         try
@@ -1258,7 +1258,7 @@ namespace NsfToPstConvertor
                                                 {
                                                     if (subject.Text != String.Empty)
                                                     {
-                                                        Body = Convert.ToString(subject.Text.Trim());
+                                                        Body = subject.Text.Trim();
                                                     }
                                                 }
                                             }
@@ -1310,7 +1310,7 @@ namespace NsfToPstConvertor
                                                     {
                                                         if (calendarSubject != String.Empty)
                                                         {
-                                                            mc.Subject = Convert.ToString(calendarSubject);
+                                                            mc.Subject = calendarSubject;
                                                             Subject = mc.Subject;
                                                         }
                                                     }
@@ -1318,7 +1318,7 @@ namespace NsfToPstConvertor
 
                                                     try
                                                     {
-                                                        mc.Body = Convert.ToString(Body);
+                                                        mc.Body = Body;
                                                     }
                                                     catch
                                                     {
@@ -1381,7 +1381,7 @@ namespace NsfToPstConvertor
                                                     {
                                                         if (calendarSubject != String.Empty)
                                                         {
-                                                            mc.Subject = Convert.ToString(calendarSubject);
+                                                            mc.Subject = calendarSubject;
                                                             Subject = mc.Subject;
                                                         }
                                                     }
@@ -1389,7 +1389,7 @@ namespace NsfToPstConvertor
 
                                                     try
                                                     {
-                                                        mc.Body = Convert.ToString(Body);
+                                                        mc.Body = Body;
                                                     }
                                                     catch
                                                     {
@@ -1654,8 +1654,7 @@ namespace NsfToPstConvertor
                                                     String str = fromItem.Text.Trim();
                                                     if (!str.Contains("@"))
                                                     {
-                                                        var str1 = fromItem.Text.Trim();
-                                                        str = str1;
+                                                        str = fromItem.Text.Trim();
                                                     }
                                                     oMsg.Headers.Add("From", str.Replace("\"", string.Empty).Trim());
                                                 }
@@ -1687,8 +1686,7 @@ namespace NsfToPstConvertor
                                                         String str = fromItem.Text.Trim();
                                                         if (!str.Contains("@"))
                                                         {
-                                                            var str1 = fromItem.Text.Trim();
-                                                            str = str1;
+                                                            str = fromItem.Text.Trim();
                                                         }
                                                         if (str != String.Empty)
                                                         {
@@ -1757,7 +1755,7 @@ namespace NsfToPstConvertor
                                                 {
                                                     if (timeItem.Text != String.Empty)
                                                     {
-                                                        var date = oMsg.Date = Convert.ToDateTime(timeItem.Text);
+                                                        oMsg.Date = Convert.ToDateTime(timeItem.Text);
                                                     }
                                                 }
                                             }
@@ -1770,7 +1768,7 @@ namespace NsfToPstConvertor
                                                     {
                                                         if (timeItem.Text != String.Empty)
                                                         {
-                                                            var date = oMsg.Date = Convert.ToDateTime(timeItem.Text);
+                                                            oMsg.Date = Convert.ToDateTime(timeItem.Text);
                                                         }
                                                     }
                                                 }
@@ -1791,7 +1789,7 @@ namespace NsfToPstConvertor
                                                     {
                                                         if (timeItem.Text != String.Empty)
                                                         {
-                                                            var date = oMsg.Date = Convert.ToDateTime(timeItem.Text);
+                                                            oMsg.Date = Convert.ToDateTime(timeItem.Text);
                                                         }
                                                     }
                                                 }
@@ -1921,7 +1919,7 @@ namespace NsfToPstConvertor
                                                             try
                                                             {
                                                                 mimeEntity.DecodeContent();
-                                                                ((Domino.IMIMEEntity)mimeEntity).GetContentAsText(mystream, true);
+                                                                mimeEntity.GetContentAsText(mystream, true);
                                                                 bodyHTML = mimeEntity.ContentAsText;
                                                                 if (!bodyHTML.ToLower().Contains("<html"))
                                                                 {
@@ -2413,9 +2411,9 @@ namespace NsfToPstConvertor
 
                                                                 if (obEmd != null)
                                                                 {
-                                                                    Domino.NotesEmbeddedObject EOLocal = ((dynamic)doc).GetAttachment((string)(((dynamic)obEmd).Name));
+                                                                    Domino.NotesEmbeddedObject EOLocal = doc.GetAttachment((string)obEmd.Name);
 
-                                                                    String tempPath = GetTempAttachmentPath(pth, (string)(((dynamic)obEmd).Name));
+                                                                    String tempPath = GetTempAttachmentPath(pth, (string)obEmd.Name);
                                                                     if (!resourcesList.Contains(tempPath))
                                                                     {
                                                                         if (!File.Exists(tempPath))
@@ -2615,7 +2613,7 @@ namespace NsfToPstConvertor
                                         // runs. Otherwise the subject plus 5 GUID characters keeps
                                         // different messages with the same subject from
                                         // overwriting each other.
-                                        Subject = !Program.isUUID ? ((string)Subject) + "_" + Guid.NewGuid().ToString().Substring(0, 5) : doc.UniversalID.Trim();
+                                        Subject = !Program.isUUID ? Subject + "_" + Guid.NewGuid().ToString().Substring(0, 5) : doc.UniversalID.Trim();
                                         if (FileType == "eml")
                                         {
                                             path = FinalOutputLocation + "\\" + Subject + ".eml";

@@ -51,12 +51,7 @@ namespace Domino
         }
     }
 
-    public interface IView
-    {
-        NotesViewNavigator CreateViewNav(int cacheSize);
-    }
-
-    public class NotesView : IView
+    public class NotesView
     {
         internal readonly List<NotesDocument> Documents;
 

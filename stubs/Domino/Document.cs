@@ -237,13 +237,8 @@ namespace Domino
         }
     }
 
-    public interface IMIMEEntity
-    {
-        void GetContentAsText(NotesStream stream, bool decoded);
-    }
-
     /// <summary>One entity of a MIME item, parsed by MimeKit.</summary>
-    public class NotesMIMEEntity : IMIMEEntity
+    public class NotesMIMEEntity
     {
         private readonly MimeEntity entity;
         private readonly NotesMIMEEntity parent;

@@ -9,13 +9,7 @@ using System.Xml;
 
 namespace Domino
 {
-    public interface ISession
-    {
-        void Initialize(string password);
-        NotesDatabase GetDatabase(string server, string path, bool createOnFail = true);
-    }
-
-    public class NotesSession : ISession
+    public class NotesSession
     {
         /// <summary>True: a MIME Body reads as its text. False: GetMIMEEntity gives its entities.</summary>
         public bool ConvertMime { get; set; } = true;
