@@ -98,23 +98,23 @@ namespace NsfToPstConvertor
             return false;
         }
 
-        private void PrintRecursive(TreeNode treeNode)
+        private void CheckRecursive(TreeNode treeNode)
         {
             treeNode.Checked = IsChecked(treeNode.Name);
 
             foreach (TreeNode tn in treeNode.Nodes)
             {
-                PrintRecursive(tn);
+                CheckRecursive(tn);
             }
         }
 
         private void CallRecursive(TreeView treeView)
         {
-            // Print each node recursively.
+            // Check each node recursively.
             TreeNodeCollection nodes = treeView.Nodes;
             foreach (TreeNode n in nodes)
             {
-                PrintRecursive(n);
+                CheckRecursive(n);
             }
         }
 
@@ -234,7 +234,7 @@ namespace NsfToPstConvertor
             catch { }
         }
 
-        public void myButton_Click(object sender, EventArgs e)
+        public void btnBrowse_Click(object sender, EventArgs e)
         {
             if (rdPST.Checked)
             {
@@ -391,7 +391,7 @@ namespace NsfToPstConvertor
 
         private bool checkMime(Domino.NotesViewEntry e1)
         {
-            bool isContactMessage = false;
+            bool isMime = false;
 
             try
             {
@@ -405,11 +405,9 @@ namespace NsfToPstConvertor
                         try
                         {
                             // Any item name containing "MIME_Version" marks the document as MIME.
-                            // Despite the local name, the returned flag means "is MIME", not "is
-                            // contact".
                             if (item.Name.Contains("MIME_Version"))
                             {
-                                isContactMessage = true;
+                                isMime = true;
                             }
                             if (item.Name.Trim() == "Body")
                             {
@@ -432,7 +430,7 @@ namespace NsfToPstConvertor
             }
             catch { }
 
-            return isContactMessage;
+            return isMime;
         }
 
         private String GetStyle(XmlNode runChild)
@@ -719,7 +717,7 @@ namespace NsfToPstConvertor
                                 bMime = checkMime(docDom);
                                 Domino.NotesDocument doc = docDom.Document;
                                 Domino.NotesItem form = doc.GetFirstItem("Form");
-                                bool bHasAbstract = false;
+                                bool bHasTranscript = false;
                                 foreach (Domino.NotesItem item in ((dynamic)doc).Items)
                                 {
                                     try
@@ -728,7 +726,7 @@ namespace NsfToPstConvertor
                                         {
                                             if (item.Text == "1")
                                             {
-                                                bHasAbstract = true;
+                                                bHasTranscript = true;
                                             }
                                         }
                                     }
@@ -821,12 +819,12 @@ namespace NsfToPstConvertor
                                             bool isDisplayname = false;
                                             try
                                             {
-                                                var firstNameIte1m = doc.GetFirstItem("FullName");
-                                                if (firstNameIte1m != null)
+                                                var fullNameItem = doc.GetFirstItem("FullName");
+                                                if (fullNameItem != null)
                                                 {
-                                                    if (firstNameIte1m.Text != String.Empty)
+                                                    if (fullNameItem.Text != String.Empty)
                                                     {
-                                                        c.NameInfo.DisplayName = firstNameIte1m.Text;
+                                                        c.NameInfo.DisplayName = fullNameItem.Text;
                                                         isDisplayname = true;
                                                     }
                                                 }
@@ -1253,12 +1251,12 @@ namespace NsfToPstConvertor
 
                                             try
                                             {
-                                                var subject = doc.GetFirstItem("Body");
-                                                if (subject != null)
+                                                var bodyItem = doc.GetFirstItem("Body");
+                                                if (bodyItem != null)
                                                 {
-                                                    if (subject.Text != String.Empty)
+                                                    if (bodyItem.Text != String.Empty)
                                                     {
-                                                        Body = subject.Text.Trim();
+                                                        Body = bodyItem.Text.Trim();
                                                     }
                                                 }
                                             }
@@ -1337,21 +1335,21 @@ namespace NsfToPstConvertor
                                             // Repeating appointments list their dates as
                                             // "d1;d2;d3" in both StartDateTime and EndDateTime,
                                             // and each index becomes its own calendar item. The
-                                            // loop reads EDs[ii] for every start, so it relies on
+                                            // loop reads endDates[ii] for every start, so it relies on
                                             // the end list having at least as many entries as the
                                             // start list; if it has fewer, the outer catch stops
                                             // the remaining instances.
                                             if (isMultiApt)
                                             {
-                                                var sds = startDate.Trim().Split(';');
-                                                var EDs = endDate.Trim().Split(';');
+                                                var startDates = startDate.Trim().Split(';');
+                                                var endDates = endDate.Trim().Split(';');
                                                 // Each occurrence is checked against arrDUP on its
                                                 // own, so one repeat already written elsewhere does
                                                 // not suppress its siblings.
-                                                for (int ii = 0; ii < sds.Length; ii++)
+                                                for (int ii = 0; ii < startDates.Length; ii++)
                                                 {
-                                                    startDate = sds[ii].Trim();
-                                                    endDate = EDs[ii].Trim();
+                                                    startDate = startDates[ii].Trim();
+                                                    endDate = endDates[ii].Trim();
                                                     String calStr = startDate.Trim() + "_" + endDate.Trim() + "_" + calendarSubject.Trim();
                                                     String hashMD5 = GetMD5Hash(calStr.Trim());
 
@@ -1746,7 +1744,7 @@ namespace NsfToPstConvertor
                                         // Documents flagged by a "Transcript" item of "1" take
                                         // their date from StartDateTime, or EndDateTime if that
                                         // fails. Other mail uses PostedDate, then DeliveredDate.
-                                        if (bHasAbstract)
+                                        if (bHasTranscript)
                                         {
                                             try
                                             {
@@ -1955,18 +1953,18 @@ namespace NsfToPstConvertor
                                         {
                                             try
                                             {
-                                                Domino.NotesDXLExporter dxlesp = session.CreateDXLExporter();
+                                                Domino.NotesDXLExporter dxlExporter = session.CreateDXLExporter();
 
-                                                dxlesp.ConvertNotesbitmapsToGIF = true;
-                                                String xml2 = dxlesp.Export(doc);
+                                                dxlExporter.ConvertNotesbitmapsToGIF = true;
+                                                String xml2 = dxlExporter.Export(doc);
                                                 // The DXL namespace and DOCTYPE are stripped so that
                                                 // the plain XPath queries below ("//document/item")
                                                 // match without a namespace manager.
                                                 xml2 = xml2.Replace("xmlns='http://www.lotus.com/dxl'", String.Empty).Trim();
 
                                                 Aspose.Email.AlternateView htmlView2;
-                                                System.Text.RegularExpressions.Regex ItemsXreg1 = new System.Text.RegularExpressions.Regex(@"<!DOCTYPE[^>[]*(\[[^]]*\])?>");
-                                                xml2 = ItemsXreg1.Replace(xml2, String.Empty).Trim();
+                                                System.Text.RegularExpressions.Regex doctypeRegex = new System.Text.RegularExpressions.Regex(@"<!DOCTYPE[^>[]*(\[[^]]*\])?>");
+                                                xml2 = doctypeRegex.Replace(xml2, String.Empty).Trim();
 
                                                 XmlDocument xmldoc = new XmlDocument();
                                                 // With a null resolver, external entities and DTDs
@@ -1992,7 +1990,7 @@ namespace NsfToPstConvertor
                                                 {
                                                     XmlDocument xmldoc2 = new XmlDocument();
                                                     xmldoc2.LoadXml(bodyHTML);
-                                                    XmlNodeList horizlineXML;
+                                                    XmlNodeList richTextNodes;
 
                                                     try
                                                     {
@@ -2015,21 +2013,21 @@ namespace NsfToPstConvertor
                                                         isNativeDoc = false;
                                                     }
 
-                                                    horizlineXML = xmldoc2.SelectNodes("//richtext");
+                                                    richTextNodes = xmldoc2.SelectNodes("//richtext");
                                                     var richTextInnerXML = new StringBuilder();
 
                                                     try
                                                     {
-                                                        var gifhaconnections = horizlineXML[0].SelectNodes("//gif");
+                                                        var gifNodes = richTextNodes[0].SelectNodes("//gif");
 
-                                                        foreach (XmlNode node11 in gifhaconnections)
+                                                        foreach (XmlNode imageNode in gifNodes)
                                                         {
                                                             try
                                                             {
                                                                 // Each embedded image is decoded from base64 and
                                                                 // linked by a fresh GUID content id. Its XML element
                                                                 // is replaced with an <img src="cid:..."> tag.
-                                                                byte[] b = Convert.FromBase64String(node11.InnerText.Trim());
+                                                                byte[] b = Convert.FromBase64String(imageNode.InnerText.Trim());
                                                                 string id = Guid.NewGuid().ToString();
 
                                                                 Aspose.Email.LinkedResource Resource = new Aspose.Email.LinkedResource(new MemoryStream(b), "image/gif");
@@ -2037,7 +2035,7 @@ namespace NsfToPstConvertor
                                                                 Resource.TransferEncoding = Aspose.Email.Mime.TransferEncoding.Base64;
 
                                                                 var replaceString = "<img src=\"cid:" + id + "\"/>";
-                                                                bodyHTML = bodyHTML.Replace(node11.OuterXml, replaceString);
+                                                                bodyHTML = bodyHTML.Replace(imageNode.OuterXml, replaceString);
                                                                 // A new alternate view is added for every image,
                                                                 // each holding only the HTML as it stood at that
                                                                 // point.
@@ -2054,12 +2052,12 @@ namespace NsfToPstConvertor
 
                                                     try
                                                     {
-                                                        var jpeghaconnections = horizlineXML[0].SelectNodes("//jpeg");
-                                                        foreach (XmlNode node11 in jpeghaconnections)
+                                                        var jpegNodes = richTextNodes[0].SelectNodes("//jpeg");
+                                                        foreach (XmlNode imageNode in jpegNodes)
                                                         {
                                                             try
                                                             {
-                                                                byte[] b = Convert.FromBase64String(node11.InnerText.Trim());
+                                                                byte[] b = Convert.FromBase64String(imageNode.InnerText.Trim());
                                                                 string id = Guid.NewGuid().ToString();
 
                                                                 Aspose.Email.LinkedResource Resource = new Aspose.Email.LinkedResource(new MemoryStream(b), "image/jpeg");
@@ -2067,7 +2065,7 @@ namespace NsfToPstConvertor
                                                                 Resource.TransferEncoding = Aspose.Email.Mime.TransferEncoding.Base64;
 
                                                                 var replaceString = "<div><img src=\"cid:" + id + "\"/></div>";
-                                                                bodyHTML = bodyHTML.Replace(node11.OuterXml, replaceString);
+                                                                bodyHTML = bodyHTML.Replace(imageNode.OuterXml, replaceString);
                                                                 htmlView2 = Aspose.Email.AlternateView.CreateAlternateViewFromString(bodyHTML, null, "text/html");
 
                                                                 htmlView2.LinkedResources.Add(Resource);
@@ -2083,12 +2081,12 @@ namespace NsfToPstConvertor
 
                                                     try
                                                     {
-                                                        var attHaConNodesforOnlyPDF = horizlineXML[0].SelectNodes("//png");
-                                                        foreach (XmlNode node11 in attHaConNodesforOnlyPDF)
+                                                        var pngNodes = richTextNodes[0].SelectNodes("//png");
+                                                        foreach (XmlNode imageNode in pngNodes)
                                                         {
                                                             try
                                                             {
-                                                                byte[] b = Convert.FromBase64String(node11.InnerText.Trim());
+                                                                byte[] b = Convert.FromBase64String(imageNode.InnerText.Trim());
                                                                 string id = Guid.NewGuid().ToString();
 
                                                                 Aspose.Email.LinkedResource Resource = new Aspose.Email.LinkedResource(new MemoryStream(b), "image/png");
@@ -2096,7 +2094,7 @@ namespace NsfToPstConvertor
                                                                 Resource.TransferEncoding = Aspose.Email.Mime.TransferEncoding.Base64;
 
                                                                 var replaceString = "<div><img src=\"cid:" + id + "\"/></div>";
-                                                                bodyHTML = bodyHTML.Replace(node11.OuterXml, replaceString);
+                                                                bodyHTML = bodyHTML.Replace(imageNode.OuterXml, replaceString);
 
                                                                 htmlView2 = Aspose.Email.AlternateView.CreateAlternateViewFromString(bodyHTML, null, "text/html");
 
@@ -2111,7 +2109,7 @@ namespace NsfToPstConvertor
 
                                                     try
                                                     {
-                                                        var runs = horizlineXML[0].SelectNodes("//run");
+                                                        var runs = richTextNodes[0].SelectNodes("//run");
                                                         foreach (XmlNode run in runs)
                                                         {
                                                             try
@@ -2131,13 +2129,28 @@ namespace NsfToPstConvertor
                                                     // bodyHTML must still be well-formed XML at this
                                                     // point. If it is not, the remaining passes in this
                                                     // block are skipped.
-                                                    XmlDocument dxdDdocs1 = new XmlDocument();
-                                                    dxdDdocs1.LoadXml(bodyHTML);
-                                                    XmlNode d123ocNode1 = dxdDdocs1.DocumentElement;
+                                                    XmlDocument bodyDocument = new XmlDocument();
+                                                    bodyDocument.LoadXml(bodyHTML);
+                                                    XmlNode bodyRoot = bodyDocument.DocumentElement;
 
                                                     try
                                                     {
-                                                        var pardefs = d123ocNode1.SelectNodes("//par");
+                                                        var paragraphs = bodyRoot.SelectNodes("//par");
+                                                        foreach (XmlNode paragraph in paragraphs)
+                                                        {
+
+                                                            try
+                                                            {
+                                                                bodyHTML = bodyHTML.Replace(paragraph.OuterXml, "<div style='margin-bottom:8px;'>" + paragraph.InnerXml + "</div>");
+                                                            }
+                                                            catch { }
+                                                        }
+                                                    }
+                                                    catch { }
+
+                                                    try
+                                                    {
+                                                        var pardefs = bodyRoot.SelectNodes("//pardef");
                                                         foreach (XmlNode def in pardefs)
                                                         {
 
@@ -2152,22 +2165,7 @@ namespace NsfToPstConvertor
 
                                                     try
                                                     {
-                                                        var pardefs = d123ocNode1.SelectNodes("//pardef");
-                                                        foreach (XmlNode def in pardefs)
-                                                        {
-
-                                                            try
-                                                            {
-                                                                bodyHTML = bodyHTML.Replace(def.OuterXml, "<div style='margin-bottom:8px;'>" + def.InnerXml + "</div>");
-                                                            }
-                                                            catch { }
-                                                        }
-                                                    }
-                                                    catch { }
-
-                                                    try
-                                                    {
-                                                        var urlLinks = d123ocNode1.SelectNodes("//urllink");
+                                                        var urlLinks = bodyRoot.SelectNodes("//urllink");
                                                         foreach (XmlNode urlLink in urlLinks)
                                                         {
                                                             try
@@ -2181,7 +2179,7 @@ namespace NsfToPstConvertor
 
                                                     try
                                                     {
-                                                        var formulas = d123ocNode1.SelectNodes("//formula");
+                                                        var formulas = bodyRoot.SelectNodes("//formula");
                                                         foreach (XmlNode formula in formulas)
                                                         {
                                                             try
@@ -2195,7 +2193,7 @@ namespace NsfToPstConvertor
 
                                                     try
                                                     {
-                                                        var fonts = d123ocNode1.SelectNodes("//font");
+                                                        var fonts = bodyRoot.SelectNodes("//font");
                                                         foreach (XmlNode font in fonts)
                                                         {
                                                             try
@@ -2293,8 +2291,8 @@ namespace NsfToPstConvertor
                                                     columnDocument.XmlResolver = null;
                                                     columnDocument.LoadXml(bodyHTML);
                                                     XmlNode columnRoot = columnDocument.DocumentElement;
-                                                    var colums = columnRoot.SelectNodes("//tablecolumn");
-                                                    foreach (XmlNode column in colums)
+                                                    var columns = columnRoot.SelectNodes("//tablecolumn");
+                                                    foreach (XmlNode column in columns)
                                                     {
                                                         try
                                                         {
@@ -2318,18 +2316,18 @@ namespace NsfToPstConvertor
                                                     tableDocument.XmlResolver = null;
                                                     tableDocument.LoadXml(bodyHTML);
                                                     XmlNode tableRoot = tableDocument.DocumentElement;
-                                                    var colums = tableRoot.SelectNodes("//table");
-                                                    foreach (XmlNode column in colums)
+                                                    var tables = tableRoot.SelectNodes("//table");
+                                                    foreach (XmlNode table in tables)
                                                     {
                                                         try
                                                         {
-                                                            if (column.InnerText.Trim() == String.Empty)
+                                                            if (table.InnerText.Trim() == String.Empty)
                                                             {
-                                                                bodyHTML = bodyHTML.Replace(column.OuterXml, String.Empty);
+                                                                bodyHTML = bodyHTML.Replace(table.OuterXml, String.Empty);
                                                             }
                                                             else
                                                             {
-                                                                bodyHTML = bodyHTML.Replace(column.OuterXml, "<table >" + column.InnerXml + "</table>");
+                                                                bodyHTML = bodyHTML.Replace(table.OuterXml, "<table >" + table.InnerXml + "</table>");
                                                             }
                                                         }
                                                         catch { }
@@ -2399,38 +2397,38 @@ namespace NsfToPstConvertor
                                                 {
                                                     try
                                                     {
-                                                        foreach (var obEmd in ((dynamic)item).EmbeddedObjects)
+                                                        foreach (var embeddedObject in ((dynamic)item).EmbeddedObjects)
                                                         {
                                                             try
                                                             {
-                                                                String pth = Path.GetTempPath() + "tempAttachments_to_be_deleted\\";
-                                                                if (!Directory.Exists(pth))
+                                                                String tempFolder = Path.GetTempPath() + "tempAttachments_to_be_deleted\\";
+                                                                if (!Directory.Exists(tempFolder))
                                                                 {
-                                                                    Directory.CreateDirectory(pth);
+                                                                    Directory.CreateDirectory(tempFolder);
                                                                 }
 
-                                                                if (obEmd != null)
+                                                                if (embeddedObject != null)
                                                                 {
-                                                                    Domino.NotesEmbeddedObject EOLocal = doc.GetAttachment((string)obEmd.Name);
+                                                                    Domino.NotesEmbeddedObject attachment = doc.GetAttachment((string)embeddedObject.Name);
 
-                                                                    String tempPath = GetTempAttachmentPath(pth, (string)obEmd.Name);
+                                                                    String tempPath = GetTempAttachmentPath(tempFolder, (string)embeddedObject.Name);
                                                                     if (!resourcesList.Contains(tempPath))
                                                                     {
                                                                         if (!File.Exists(tempPath))
                                                                         {
                                                                             try
                                                                             {
-                                                                                EOLocal.ExtractFile(tempPath);
+                                                                                attachment.ExtractFile(tempPath);
                                                                                 // Inline image ids are recovered from the body by
                                                                                 // position. The Nth extracted embedded object takes
                                                                                 // the text following "cid:N" up to the next quote.
-                                                                                String id1 = "cid:" + resourcesList.Count;
-                                                                                String cid = getBetweenString(bodyHTML, id1, "\"");
+                                                                                String cidMarker = "cid:" + resourcesList.Count;
+                                                                                String cid = getBetweenString(bodyHTML, cidMarker, "\"");
                                                                                 resourcesList.Add(tempPath);
 
-                                                                                Aspose.Email.LinkedResource reso = new Aspose.Email.LinkedResource(tempPath, "image/jpeg");
-                                                                                reso.ContentId = cid;
-                                                                                htmlView.LinkedResources.Add(reso);
+                                                                                Aspose.Email.LinkedResource resource = new Aspose.Email.LinkedResource(tempPath, "image/jpeg");
+                                                                                resource.ContentId = cid;
+                                                                                htmlView.LinkedResources.Add(resource);
                                                                             }
                                                                             catch
                                                                             {
@@ -2440,13 +2438,13 @@ namespace NsfToPstConvertor
                                                                         {
                                                                             try
                                                                             {
-                                                                                EOLocal.ExtractFile(tempPath);
-                                                                                String id1 = "cid:" + resourcesList.Count;
-                                                                                String cid = getBetweenString(bodyHTML, id1, "\"");
+                                                                                attachment.ExtractFile(tempPath);
+                                                                                String cidMarker = "cid:" + resourcesList.Count;
+                                                                                String cid = getBetweenString(bodyHTML, cidMarker, "\"");
                                                                                 resourcesList.Add(tempPath);
-                                                                                Aspose.Email.LinkedResource reso = new Aspose.Email.LinkedResource(tempPath, "image/jpeg");
-                                                                                reso.ContentId = cid;
-                                                                                htmlView.LinkedResources.Add(reso);
+                                                                                Aspose.Email.LinkedResource resource = new Aspose.Email.LinkedResource(tempPath, "image/jpeg");
+                                                                                resource.ContentId = cid;
+                                                                                htmlView.LinkedResources.Add(resource);
                                                                             }
                                                                             catch
                                                                             {
@@ -2477,17 +2475,17 @@ namespace NsfToPstConvertor
                                                 {
                                                     try
                                                     {
-                                                        String pth = Path.GetTempPath() + "tempAttachments_to_be_deleted\\";
-                                                        if (!Directory.Exists(pth))
+                                                        String tempFolder = Path.GetTempPath() + "tempAttachments_to_be_deleted\\";
+                                                        if (!Directory.Exists(tempFolder))
                                                         {
-                                                            Directory.CreateDirectory(pth);
+                                                            Directory.CreateDirectory(tempFolder);
                                                         }
                                                         // For an ATTACHMENT item the first value is the
                                                         // attachment file name, and the same name is used to
                                                         // extract it from the document.
                                                         String fileName = ((dynamic)item).Values[0].ToString();
 
-                                                        String tempPath = GetTempAttachmentPath(pth, fileName);
+                                                        String tempPath = GetTempAttachmentPath(tempFolder, fileName);
                                                         // resourcesListAtt stops a second item naming the
                                                         // same attachment from attaching the file twice
                                                         // within one message.

@@ -85,9 +85,9 @@ namespace NsfToPstConvertor
             return sb.ToString();
         }
 
-        public static void GetDocuments(string Filex)
+        public static void GetDocuments(string fileName)
         {
-            XmlDocument xd = GetFromNSFdb(Filex);
+            XmlDocument xd = GetFromNSFdb(fileName);
         }
         public static XmlDocument GetFromNSFdb(string strNSFdbName)
         {
@@ -112,11 +112,11 @@ namespace NsfToPstConvertor
                 collection.SelectForms = true;
                 collection.BuildCollection();
                 //Need to export the DXL
-                NotesDXLExporter foo = null;
-                foo = s.CreateDXLExporter();
+                NotesDXLExporter exporter = null;
+                exporter = s.CreateDXLExporter();
                 //Export the DXL content from the notes database into a string
                 string strDXL;
-                strDXL = foo.Export(collection);
+                strDXL = exporter.Export(collection);
                 //Remove the doctype line and namespace directives
                 string strCleanDXL;
                 strCleanDXL = strDXL.Replace("<!DOCTYPE database SYSTEM 'xmlschemas/domino_6_5_3.dtd'>", "").Replace("xmlns='http://www.lotus.com/dxl'", "");
